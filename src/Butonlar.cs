@@ -144,6 +144,6 @@ public class Butonlar : MonoBehaviour {
 		
 	}
 	public void RateButton(){
-		Application.OpenURL("market://details?id=com.rensarexgames.bubbleshooterclassiccolors");
+		Application.OpenURL("market://details?id=com.rensarexgames.turtlehillracing");
 	}
 }

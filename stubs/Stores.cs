@@ -1,0 +1,2 @@
+// Stand-in for the Stores namespace that five scripts import and use nothing from.
+namespace Stores { }
