@@ -148,15 +148,9 @@ public static class Sahne
             string ad = komut.Groups[2].Value, arg = komut.Groups[4].Value;
             if (komut.Groups[3].Value == "=")
             {
-                foreach (Component c in nesne.GetComponents<Component>())
-                {
-                    FieldInfo alan = c.GetType().GetField(ad);
-                    PropertyInfo ozellik = c.GetType().GetProperty(ad);
-                    if (alan != null) alan.SetValue(c, Cevir(arg, alan.FieldType));
-                    else if (ozellik != null) ozellik.SetValue(c, Cevir(arg, ozellik.PropertyType));
-                    else continue;
-                    break;
-                }
+                var uye = nesne.GetComponents<Component>().SelectMany(c => c.GetType().GetMember(ad).Select(m => (c, m))).First();
+                if (uye.m is FieldInfo alan) alan.SetValue(uye.c, Cevir(arg, alan.FieldType));
+                else ((PropertyInfo)uye.m).SetValue(uye.c, Cevir(arg, ((PropertyInfo)uye.m).PropertyType));
             }
             else
             {

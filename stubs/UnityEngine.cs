@@ -132,7 +132,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        internal static double now;
+        static double now;
         static readonly List<Component> starting = new List<Component>();
         static List<(MonoBehaviour owner, IEnumerator routine, double due)> waiting = new List<(MonoBehaviour, IEnumerator, double)>();
         internal static readonly List<GameObject> destroyed = new List<GameObject>();
@@ -168,8 +168,7 @@ namespace UnityEngine
         // One frame: Start of the new components, the routines that are due, then the destroys.
         public static void Frame(float step)
         {
-            Time.deltaTime = step * Time.timeScale;
-            now += Time.deltaTime;
+            now += step * Time.timeScale;
             foreach (Component component in starting.ToList())
             {
                 starting.Remove(component);
@@ -287,12 +286,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public static class Time
-    {
-        public static float timeScale = 1;
-        public static float deltaTime;
-        public static float time => (float)Engine.now;
-    }
+    public static class Time { public static float timeScale = 1; }
 
     public static class Mathf
     {
