@@ -283,6 +283,8 @@ public class LevelBuyPopup : MonoBehaviour
     IEnumerator RunPopupDestroy()
     {
         yield return new WaitForSeconds(0.5f);
+        Destroy(m_background.GetComponent<Image>().sprite.texture);
+        Destroy(m_background.GetComponent<Image>().sprite);
         Destroy(m_background);
         Destroy(gameObject);
         kontroler.arabakontrol();
@@ -297,6 +299,8 @@ public class LevelBuyPopup : MonoBehaviour
     IEnumerator CloseDestroy()
     {
         yield return new WaitForSeconds(0.5f);
+        Destroy(m_background.GetComponent<Image>().sprite.texture);
+        Destroy(m_background.GetComponent<Image>().sprite);
         Destroy(m_background);
         Destroy(gameObject);
         slider.enabled = true;

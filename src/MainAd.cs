@@ -106,10 +106,10 @@ public class MainAd : MonoBehaviour {
 		
 		
 		yield return imageURLWWW;
-		if (imageURLWWW.texture != null)
+		if (imageURLWWW.error == null && imageURLWWW.texture != null)
 		{
 			Sprite sprite = new Sprite();
-			sprite = Sprite.Create(imageURLWWW.texture,new Rect(0, 0,480,320),Vector2.zero);
+			sprite = Sprite.Create(imageURLWWW.texture,new Rect(0, 0,imageURLWWW.texture.width,imageURLWWW.texture.height),Vector2.zero);
 			reklambuton.image.sprite = sprite;
 			reklambuton.image.enabled = true;
 			

@@ -77,6 +77,8 @@ public class MainPopup : MonoBehaviour
     IEnumerator RunPopupDestroy()
     {
         yield return new WaitForSeconds(0.5f);
+        Destroy(m_background.GetComponent<Image>().sprite.texture);
+        Destroy(m_background.GetComponent<Image>().sprite);
         Destroy(m_background);
         Destroy(gameObject);
 

@@ -34,10 +34,10 @@ namespace UnityEngine
             return clone;
         }
 
-        // Takes effect at the end of the frame.
+        // A game object goes at the end of the frame; textures and sprites hold no engine memory here.
         public static void Destroy(Object obj)
         {
-            if (obj != null) Engine.destroyed.Add((GameObject)obj);
+            if (obj is GameObject gameObject) Engine.destroyed.Add(gameObject);
         }
     }
 
