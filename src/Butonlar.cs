@@ -60,7 +60,7 @@ public class Butonlar : MonoBehaviour {
 		MainCanvas.enabled = true;
 		dokunma = false;
 	}
-	//ses ayarlarý
+	//ses ayarları
 	public void settingbutton()
 	{
 		PauseCanvas.enabled = false;
@@ -84,7 +84,7 @@ public class Butonlar : MonoBehaviour {
 		LoseCanvas.enabled = true;
 	}
 
-	//bölümü baþtan baþlatma
+	//bölümü baştan başlatma
 	public void resetgame()
 	{
 		Time.timeScale =1;
@@ -92,13 +92,13 @@ public class Butonlar : MonoBehaviour {
 	}
 
 
-	//oyundan çýkma 
+	//oyundan çıkma 
 	public void exitgame()
 	{
 		Application.Quit();
 	}
 
-	//ilk menüden oyuna baþlama - yüklenme
+	//ilk menüden oyuna başlama - yüklenme
 	public void startgame()
 	{
 		Application.LoadLevel(1);

@@ -124,7 +124,7 @@ public class MainAd : MonoBehaviour {
 			Application.OpenURL(PlayerPrefs.GetString("alternatifreklamurl"));
 		}
 		else
-		{//yukarý çýkar
+		{//yukarı çıkar
 			
 			Application.OpenURL(PlayerPrefs.GetString("reklamverilenuygulamaurl"));
 		}
