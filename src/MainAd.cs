@@ -99,17 +99,15 @@ public class MainAd : MonoBehaviour {
 		
 	}
 	
-	private IEnumerator Loadfromweb (string gelen)  
+	private IEnumerator Loadfromweb (string url)  
 	{
-		string url= gelen;
 		WWW imageURLWWW = new WWW (url);
 		
 		
 		yield return imageURLWWW;
 		if (imageURLWWW.error == null && imageURLWWW.texture != null)
 		{
-			Sprite sprite = new Sprite();
-			sprite = Sprite.Create(imageURLWWW.texture,new Rect(0, 0,imageURLWWW.texture.width,imageURLWWW.texture.height),Vector2.zero);
+			Sprite sprite = Sprite.Create(imageURLWWW.texture,new Rect(0, 0,imageURLWWW.texture.width,imageURLWWW.texture.height),Vector2.zero);
 			reklambuton.image.sprite = sprite;
 			reklambuton.image.enabled = true;
 			
