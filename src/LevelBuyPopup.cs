@@ -352,7 +352,7 @@ public class LevelBuyPopup : MonoBehaviour
 
         // The background must be under other layered objects inside the canvas (foreground)
         GameObject parentCanvas = GameObject.Find("Canvas");
-        m_background.transform.localScale = new Vector3(1f, 1f, 1f);
+        m_background.transform.localScale = Vector3.one;
         // Copies the canvas size so the backdrop spans the whole canvas.
         m_background.GetComponent<RectTransform>().sizeDelta = parentCanvas.GetComponent<RectTransform>().sizeDelta;
 

@@ -133,7 +133,7 @@ public class MainPopup : MonoBehaviour
 
         // The background must be under other layered objects inside the canvas (foreground)
         GameObject parentCanvas = GameObject.Find("Canvas");
-        m_background.transform.localScale = new Vector3(1f, 1f, 1f);
+        m_background.transform.localScale = Vector3.one;
         m_background.GetComponent<RectTransform>().sizeDelta = parentCanvas.GetComponent<RectTransform>().sizeDelta;
 
         // Make the canvas the parent
