@@ -5,12 +5,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md (job 11's is in MainAdTestleri).
+/// One test for each thing the game does (the banner's is in MainAdTestleri).
 /// </summary>
 public class IsTestleri : Oyun
 {
     [Fact]
-    public void Job01_SoundSettings()
+    public void SoundSettings()
     {
         Assert.Equal(1, PlayerPrefs.GetInt("sesdurum"));
         Assert.Equal(1f, PlayerPrefs.GetFloat("musicVol"));
@@ -26,7 +26,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job02_PauseAndResume()
+    public void PauseAndResume()
     {
         Butonlar butonlar = Get<Butonlar>("Butonlar");
         Do("Butonlar.pausebutton");
@@ -42,7 +42,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job03_SettingsScreens()
+    public void SettingsScreens()
     {
         Butonlar butonlar = Get<Butonlar>("Butonlar");
         Do("Butonlar.pausebutton", "Butonlar.settingbutton");
@@ -59,7 +59,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job04_WinAndLoseScreens()
+    public void WinAndLoseScreens()
     {
         Butonlar butonlar = Get<Butonlar>("Butonlar");
         Do("Butonlar.winbutton");
@@ -70,7 +70,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job05_ChangingSceneAndQuitting()
+    public void ChangingSceneAndQuitting()
     {
         Assert.Null(Get<Butonlar>("Butonlar").joystick);
         Do("Butonlar.startgame", "Butonlar.pausebutton", "Butonlar.resetgame");
@@ -83,7 +83,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job06_StoreLinks()
+    public void StoreLinks()
     {
         Do("Butonlar.RateButton", "Rate.OylamaButton", "Butonlar.OthersButton");
         Assert.StartsWith("OpenURL market://details?id=", Debug.lines[0]);
@@ -92,7 +92,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job07_FirstRunDefaultsAndMusic()
+    public void FirstRunDefaultsAndMusic()
     {
         Assert.Equal(1, PlayerPrefs.GetInt("music_on"));
         Assert.Equal(1, PlayerPrefs.GetInt("sound_on"));
@@ -100,7 +100,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job08_BuyingAVehicle()
+    public void BuyingAVehicle()
     {
         PlayerPrefs.SetInt("toplampara", 5000);
         Basla("Menu");
@@ -126,7 +126,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job09_CancellingAPurchase()
+    public void CancellingAPurchase()
     {
         Do("Kodlar.OpenPopup 4", "BuyPopup(Clone).Close");
         Assert.Equal("Close", Get<Animator>("BuyPopup(Clone)").state);
@@ -138,7 +138,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job10_ExitPopup()
+    public void ExitPopup()
     {
         Do("ExitButton.OpenPopup");
         Assert.NotNull(Find("ExitPopup(Clone)"));
@@ -152,7 +152,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job12_FruitPickup()
+    public void FruitPickup()
     {
         Find("Meyve").transform.position = new Vector3(3, 4, 0);
         Do("Meyve.OnTriggerEnter2D Player");
@@ -169,7 +169,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job13_MusicUnderPopups()
+    public void MusicUnderPopups()
     {
         Do("ExitButton.OpenPopup", "wait 0.5");
         Assert.Equal(0f, Get<AudioSource>("BackgroundMusic").volume);
@@ -178,7 +178,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job14_FullScreenAdEveryOtherNewGame()
+    public void FullScreenAdEveryOtherNewGame()
     {
         Do("Main Camera.admobreklam", "wait 0.6");
         Assert.Equal(1, PlayerPrefs.GetInt("adsay"));
@@ -192,7 +192,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job15_SortingLayer()
+    public void SortingLayer()
     {
         Renderer renderer = Get<Renderer>("OrderLayer");
         Assert.Equal("Front", renderer.sortingLayerName);
@@ -200,7 +200,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job16_LevelPopupWithStars()
+    public void LevelPopupWithStars()
     {
         Do("LevelButton.OpenPopup");
         Assert.NotNull(Find("LevelPopup(Clone)"));
@@ -209,7 +209,7 @@ public class IsTestleri : Oyun
     }
 
     [Fact]
-    public void Job17_RatingPrompt()
+    public void RatingPrompt()
     {
         PlayerPrefs.SetInt("oy", 9);
         Do("Rate.levelbittirate");

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 11: the cross-promotion banner against the config server's replacement, reached through the proxy.
+/// The cross-promotion banner against the config server's replacement, reached through the proxy.
 /// </summary>
 public class MainAdTestleri : Oyun
 {
@@ -33,7 +33,7 @@ public class MainAdTestleri : Oyun
     static Image Banner => Get<Image>("Banner");
 
     [Fact]
-    public void Job11_BannerFromTheConfigServer()
+    public void BannerFromTheConfigServer()
     {
         Sunucu();
         Assert.Equal("5", PlayerPrefs.GetString("reklamverilenuygulamano"));
