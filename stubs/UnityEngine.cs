@@ -101,7 +101,7 @@ namespace UnityEngine
     {
         internal static readonly List<Transform> roots = new List<Transform>();
         internal readonly List<Transform> children = new List<Transform>();
-        public Vector3 localScale = new Vector3(1, 1, 1);
+        public Vector3 localScale = Vector3.one;
         public Vector3 position;
         public Quaternion rotation = new Quaternion { w = 1 };
         public Transform parent { get; private set; }
